@@ -933,7 +933,7 @@ namespace ExpressScan
                     System.Media.SoundPlayer sound = new System.Media.SoundPlayer("./sound/Success.wav");
                     sound.Play();
                     //打印水印
-                    using (Image img = Image.FromFile(saveImgPath))
+                    using (Image img = Image.FromStream(new MemoryStream(File.ReadAllBytes(saveImgPath))))
                     {
                         using (Bitmap bit = new Bitmap(img))
                         {
@@ -948,7 +948,8 @@ namespace ExpressScan
                                     g.DrawString(barcode, font, Brushes.Red, new PointF(5, 50));
                                 }
                             }
-                            bit.Save(saveImgPath, ImageFormat.Jpeg);
+                            using (FileStream stream = File.Create(saveImgPath))
+                                bit.Save(stream, ImageFormat.Jpeg);
                         }
                     }
                 }
@@ -1225,7 +1226,8 @@ namespace ExpressScan
 
         private void MainForm_Load(object sender, EventArgs e)
         {
-
+            // Lays the controls out again once the form is scaled to its font.
+            MainForm_SizeChanged(sender, e);
         }
 
 

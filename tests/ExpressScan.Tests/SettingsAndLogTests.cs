@@ -1,0 +1,52 @@
+using System.Xml;
+using Xunit;
+
+namespace ExpressScan.Tests
+{
+    [Collection("station")]
+    public class SettingsAndLogTests
+    {
+        private static XmlDocument Load(string path)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.Load(path);
+            return doc;
+        }
+
+        [Fact]
+        public void MissingConfigIsWrittenWithTheDefaults()
+        {
+            System.IO.File.Delete(Station.Installed("config/SystemConfig.xml"));
+            SystemConfig.SCAN_CAMERA = "";
+            SystemConfig.SCAN_SPEED = "0";
+            SystemConfig.ReadConfig();
+            XmlDocument doc = Load(Station.Installed("config/SystemConfig.xml"));
+            Assert.Equal("", doc.SelectSingleNode("Configs/扫码相机/名称").InnerText);
+            Assert.Equal("0", doc.SelectSingleNode("Configs/扫码相机/速度").InnerText);
+        }
+
+        [Fact]
+        public void WrittenConfigReadsBack()
+        {
+            SystemConfig.IMAGE_SAVE_PATH = "/srv/照片";
+            SystemConfig.PERSON_CAMERA = "USB Camera A";
+            SystemConfig.PERSON_SPEED = "4";
+            SystemConfig.WriteConfig();
+            SystemConfig.IMAGE_SAVE_PATH = SystemConfig.PERSON_CAMERA = SystemConfig.PERSON_SPEED = "";
+            SystemConfig.ReadConfig();
+            Assert.Equal("/srv/照片", SystemConfig.IMAGE_SAVE_PATH);
+            Assert.Equal("USB Camera A", SystemConfig.PERSON_CAMERA);
+            Assert.Equal("4", SystemConfig.PERSON_SPEED);
+        }
+
+        [Fact]
+        public void NewestLogEntryComesFirst()
+        {
+            SystemLog.WriteLog(SystemLog.LogType.Warning, "older", "1");
+            SystemLog.WriteLog(SystemLog.LogType.Error, "newer", "2");
+            XmlElement logs = Load(Station.Installed("SystemLogs.xml")).DocumentElement;
+            Assert.Equal("newer", logs.ChildNodes[0]["postion"].InnerText);
+            Assert.Equal("older", logs.ChildNodes[1]["postion"].InnerText);
+        }
+    }
+}
