@@ -47,9 +47,8 @@ namespace HalconDotNet
 
         // The one mode a camera offers, "[index] mjpg (WxH)", sized by its first frame; null
         // when it has no frames.
-        private static string Mode(int index, string folder)
+        private static string Mode(int index, string[] frames)
         {
-            string[] frames = Frames(folder);
             if (frames.Length == 0)
                 return null;
             using (Bitmap frame = Load(frames[0]))
@@ -65,7 +64,7 @@ namespace HalconDotNet
             if (query.S == "device")
                 valueList = new HTuple(folders.Select(Path.GetFileName).ToArray());
             else if (query.S == "info_boards")
-                valueList = new HTuple(folders.Select((f, i) => Mode(i, f)).Where(m => m != null).ToArray());
+                valueList = new HTuple(folders.Select((f, i) => Mode(i, Frames(f))).Where(m => m != null).ToArray());
             else
                 throw new ArgumentException("unknown query " + query.S);
         }
@@ -74,9 +73,10 @@ namespace HalconDotNet
         {
             string[] folders = Cameras();
             int index = Array.FindIndex(folders, f => Path.GetFileName(f) == device.S);
-            if (index < 0 || Mode(index, folders[index]) != cameraType.S)
+            string[] frames = index < 0 ? new string[0] : Frames(folders[index]);
+            if (Mode(index, frames) != cameraType.S)
                 throw new ArgumentException(string.Format("no camera {0} with mode {1}", device.S, cameraType.S));
-            acqHandle = new HTuple(new Camera { Frames = Frames(folders[index]) });
+            acqHandle = new HTuple(new Camera { Frames = frames });
         }
 
         public static void GetFramegrabberParam(HTuple acqHandle, HTuple param, out HTuple value)

@@ -96,8 +96,7 @@ namespace ExpressScan.Tests
             Station.Find<ComboBox>(form, "combScanSpeed").SelectedIndex = 2;
             Station.Find<ComboBox>(form, "combPersonSpeed").SelectedIndex = 3;
             form.Close();
-            XmlDocument doc = new XmlDocument();
-            doc.Load(Station.Installed("config/SystemConfig.xml"));
+            XmlDocument doc = Station.LoadInstalled("config/SystemConfig.xml");
             Assert.Equal("2", doc.SelectSingleNode("Configs/扫码相机/速度").InnerText);
             Assert.Equal("3", doc.SelectSingleNode("Configs/人像相机/速度").InnerText);
         }

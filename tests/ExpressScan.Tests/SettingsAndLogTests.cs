@@ -6,13 +6,6 @@ namespace ExpressScan.Tests
     [Collection("station")]
     public class SettingsAndLogTests
     {
-        private static XmlDocument Load(string path)
-        {
-            XmlDocument doc = new XmlDocument();
-            doc.Load(path);
-            return doc;
-        }
-
         [Fact]
         public void MissingConfigIsWrittenWithTheDefaults()
         {
@@ -20,7 +13,7 @@ namespace ExpressScan.Tests
             SystemConfig.SCAN_CAMERA = "";
             SystemConfig.SCAN_SPEED = "0";
             SystemConfig.ReadConfig();
-            XmlDocument doc = Load(Station.Installed("config/SystemConfig.xml"));
+            XmlDocument doc = Station.LoadInstalled("config/SystemConfig.xml");
             Assert.Equal("", doc.SelectSingleNode("Configs/扫码相机/名称").InnerText);
             Assert.Equal("0", doc.SelectSingleNode("Configs/扫码相机/速度").InnerText);
         }
@@ -44,7 +37,7 @@ namespace ExpressScan.Tests
         {
             SystemLog.WriteLog(SystemLog.LogType.Warning, "older", "1");
             SystemLog.WriteLog(SystemLog.LogType.Error, "newer", "2");
-            XmlElement logs = Load(Station.Installed("SystemLogs.xml")).DocumentElement;
+            XmlElement logs = Station.LoadInstalled("SystemLogs.xml").DocumentElement;
             Assert.Equal("newer", logs.ChildNodes[0]["postion"].InnerText);
             Assert.Equal("older", logs.ChildNodes[1]["postion"].InnerText);
         }

@@ -4,6 +4,7 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
+using System.Xml;
 using Xunit;
 using ZXing;
 
@@ -41,6 +42,13 @@ namespace ExpressScan.Tests
         public static string Installed(string name)
         {
             return Path.Combine(Application.StartupPath, name);
+        }
+
+        public static XmlDocument LoadInstalled(string name)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.Load(Installed(name));
+            return doc;
         }
 
         public static string NewFolder()
