@@ -539,6 +539,7 @@ namespace ExpressScan
             catch
             {
                 MessageBox.Show("无法获得摄像头列表，请确定你已经把摄像头插入电脑！");
+                return;
             }
             string[] deviceName = hv_deviceName.ToSArr();
             int num = deviceName.Length;
@@ -715,6 +716,12 @@ namespace ExpressScan
                 catch (Exception)
                 {
                     ho_PersonImage.Dispose();
+                    // The scan camera opened above is closed again, so that the next start can
+                    // open it.
+                    ho_ScanImage.Dispose();
+                    ho_SymbolRegions.Dispose();
+                    HOperatorSet.CloseFramegrabber(hv_ScanAcqHandle);
+                    HOperatorSet.ClearBarCodeModel(hv_BarCodeHandle);
                     MessageBox.Show("无法打开人像相机，请确定USB摄像头连接正常！");
                     return;
                 }
@@ -928,8 +935,14 @@ namespace ExpressScan
                     };
                     // Invoke blocks until the UI thread has added the row and closed the log file,
                     // so the log line is written before the sound and the watermark.
-                    this.Invoke(action);
-                    mutex.ReleaseMutex();
+                    try
+                    {
+                        this.Invoke(action);
+                    }
+                    finally
+                    {
+                        mutex.ReleaseMutex();
+                    }
                     System.Media.SoundPlayer sound = new System.Media.SoundPlayer("./sound/Success.wav");
                     sound.Play();
                     //打印水印
@@ -961,7 +974,7 @@ namespace ExpressScan
                         this.labelBarcode.Text = barcode;//显示条码
                         this.textManualCode.Text = barcode + " ";//加入到手动框中
                         //更新列表框中的扫描次数
-                        ListViewItem lvi = listViewCode.FindItemWithText(barcode, true, 0);
+                        ListViewItem lvi = listViewCode.FindItemWithText(barcode, true, 0, false);
                         if (lvi != null)
                         {
                             // Column 3 holds the scan count. It starts at "1" for a new code, so a
@@ -1012,6 +1025,7 @@ namespace ExpressScan
                     ho_SymbolRegions.Dispose();
                     HOperatorSet.CloseFramegrabber(hv_ScanAcqHandle);
                     hv_ScanAcqHandle = null;
+                    HOperatorSet.ClearBarCodeModel(hv_BarCodeHandle);
                 }
                 if (hv_PersonAcqHandle != null)
                 {
@@ -1059,7 +1073,7 @@ namespace ExpressScan
             // devices is keyed by the same index as the combo items, because both were filled in
             // one loop.
             this.combScanResolution.Items.AddRange(devices[index].ToArray());
-            this.combScanResolution.SelectedIndex = 0;
+            if (this.combScanResolution.Items.Count > 0) this.combScanResolution.SelectedIndex = 0;
         }
 
         private void combPersonCamera_SelectedIndexChanged(object sender, EventArgs e)
@@ -1075,7 +1089,7 @@ namespace ExpressScan
             {
                 this.combPersonResolution.Items.Clear();
                 this.combPersonResolution.Items.AddRange(devices[index].ToArray());
-                this.combPersonResolution.SelectedIndex = 0;
+                if (this.combPersonResolution.Items.Count > 0) this.combPersonResolution.SelectedIndex = 0;
             }
         }
 

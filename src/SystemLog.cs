@@ -29,7 +29,8 @@ namespace ExpressScan
         /// <param name="info">附加信息</param>
         public static void WriteLog(LogType type, string position, string info)
         {
-            // The file is loaded only once per process; later entries go into the cached document.
+            // The file is loaded at the first entry, and again after a load that failed; later
+            // entries go into the cached document.
             if(doc == null)
             {
                 doc = new XmlDocument();
@@ -41,6 +42,11 @@ namespace ExpressScan
                 catch(FileNotFoundException)
                 {
                     doc.AppendChild(doc.CreateElement("logs"));
+                }
+                catch
+                {
+                    doc = null;
+                    throw;
                 }
             }
 

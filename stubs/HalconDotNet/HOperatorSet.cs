@@ -154,6 +154,15 @@ namespace HalconDotNet
             }
         }
 
+        public static void ClearBarCodeModel(HTuple barCodeHandle)
+        {
+            Dictionary<string, HTuple> model = (Dictionary<string, HTuple>)barCodeHandle.O;
+            lock (model)
+            {
+                model.Clear();
+            }
+        }
+
         // Honours min_code_length and stop_after_result_num (0 finds all); the other parameters
         // are kept without effect. Each region is the bounding box of the points ZXing reports.
         public static void FindBarCode(HObject image, out HObject symbolRegions, HTuple barCodeHandle, HTuple codeType, out HTuple decodedDataStrings)

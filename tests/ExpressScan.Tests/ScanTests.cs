@@ -48,7 +48,8 @@ namespace ExpressScan.Tests
         [Fact]
         public void ScanRunShootsEachNewCodeAndCountsARepeat()
         {
-            const string a = "SF1234567890", b = "YT9876543210";
+            // b begins with a, as the codes of a parcel's pieces do.
+            const string a = "JD0001234567", b = a + "-1-1";
             string cameras = Station.NewFolder(), saveFolder = Station.NewFolder();
             // The first frame only sizes the preview; a shot takes the frame after its one-second wait.
             Station.Camera(cameras, "scan", 640, 480, "", a, a, "", "", "", b, b, "", "", "", a, a, "");
@@ -62,7 +63,7 @@ namespace ExpressScan.Tests
                 Assert.EndsWith("重复扫描", File.ReadAllLines(record)[2]);
                 ListView list = Station.Find<ListView>(form, "listViewCode");
                 Assert.Equal(2, list.Items.Count);
-                Assert.Equal("2", list.FindItemWithText(a, true, 0).SubItems[3].Text);
+                Assert.Equal("2", list.FindItemWithText(a, true, 0, false).SubItems[3].Text);
                 string[] photos = Directory.GetFiles(Today(saveFolder), "*.jpg");
                 Assert.Equal(2, photos.Length);
                 Assert.All(photos, photo => Assert.True(RedAtTopLeft(photo)));
@@ -82,6 +83,24 @@ namespace ExpressScan.Tests
                 Assert.True(Station.WaitFor(() => Station.Find<ListView>(form, "listViewCode").Items.Count == 1, 20));
                 Assert.Single(Directory.GetFiles(Today(saveFolder), "*取件人照片*.jpg"));
                 Assert.Equal(2, Directory.GetFiles(Today(saveFolder), "*.jpg").Length);
+                form.Close();
+            }
+        }
+
+        [Fact]
+        public void AShotThatCannotWriteTheRecordLetsLaterShotsThrough()
+        {
+            string saveFolder = Station.NewFolder();
+            using (MainForm form = StartWithBothCameras(Station.NewFolder(), saveFolder))
+            {
+                // A folder in the place of the day's record makes the shot fail as it writes there.
+                Directory.CreateDirectory(Path.Combine(Today(saveFolder), DateTime.Now.ToString("yyyy-M-d") + ".txt"));
+                Station.Find<TextBox>(form, "textManualCode").Text = "MANUAL0002";
+                Station.Find<Button>(form, "btnManualShot").PerformClick();
+                Assert.True(Station.WaitFor(() => Station.Find<ListView>(form, "listViewCode").Items.Count == 1, 20));
+                Mutex mutex = (Mutex)typeof(MainForm).GetField("mutex", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                Assert.True(Station.WaitFor(() => mutex.WaitOne(0), 5));
+                mutex.ReleaseMutex();
                 form.Close();
             }
         }

@@ -1,3 +1,5 @@
+using System.IO;
+using System.Reflection;
 using System.Xml;
 using Xunit;
 
@@ -40,6 +42,17 @@ namespace ExpressScan.Tests
             XmlElement logs = Station.LoadInstalled("SystemLogs.xml").DocumentElement;
             Assert.Equal("newer", logs.ChildNodes[0]["postion"].InnerText);
             Assert.Equal("older", logs.ChildNodes[1]["postion"].InnerText);
+        }
+
+        [Fact]
+        public void ALogThatCannotBeReadIsReadAgainAtTheNextEntry()
+        {
+            typeof(SystemLog).GetField("doc", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            File.WriteAllText(Station.Installed("SystemLogs.xml"), "<logs><log>");
+            Assert.Throws<XmlException>(() => SystemLog.WriteLog(SystemLog.LogType.Error, "cut short", "1"));
+            File.Delete(Station.Installed("SystemLogs.xml"));
+            SystemLog.WriteLog(SystemLog.LogType.Error, "after", "2");
+            Assert.Equal("after", Station.LoadInstalled("SystemLogs.xml").DocumentElement.FirstChild["postion"].InnerText);
         }
     }
 }

@@ -13,13 +13,19 @@ namespace ExpressScan.Tests
             string cameras = Station.NewFolder();
             Station.Camera(cameras, "USB Camera A", 640, 480, "");
             Station.Camera(cameras, "USB Camera B", 320, 240, "");
+            // A camera with no frames offers no mode.
+            Station.Camera(cameras, "USB Camera C", 0, 0);
             using (MainForm form = Station.Open(cameras, ""))
             {
                 ComboBox scan = Station.Find<ComboBox>(form, "combScanCamera");
-                Assert.Equal(new[] { "USB Camera A", "USB Camera B" }, scan.Items.Cast<string>());
-                Assert.Equal(new[] { "USB Camera A", "USB Camera B", "" }, Station.Find<ComboBox>(form, "combPersonCamera").Items.Cast<string>());
+                Assert.Equal(new[] { "USB Camera A", "USB Camera B", "USB Camera C" }, scan.Items.Cast<string>());
+                Assert.Equal(new[] { "USB Camera A", "USB Camera B", "USB Camera C", "" }, Station.Find<ComboBox>(form, "combPersonCamera").Items.Cast<string>());
                 scan.SelectedIndex = 1;
                 Assert.Equal(new[] { "320x240" }, Station.Find<ComboBox>(form, "combScanResolution").Items.Cast<string>());
+                scan.SelectedIndex = 2;
+                Assert.Empty(Station.Find<ComboBox>(form, "combScanResolution").Items);
+                Station.Find<ComboBox>(form, "combPersonCamera").SelectedIndex = 2;
+                Assert.Empty(Station.Find<ComboBox>(form, "combPersonResolution").Items);
             }
         }
 
