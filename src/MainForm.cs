@@ -560,22 +560,22 @@ namespace ExpressScan
             //获得所有摄像头的模式
             HOperatorSet.InfoFramegrabber("DirectShow", "info_boards", out hv_device, out hv_deviceName);
             string[] modeNames = hv_deviceName.ToSArr();
-            char[] first = { ']', '(' };
-            string[] tmp;
+            char[] separators = { ']', '(' };
+            string[] parts;
             num = modeNames.Length;
             for (i = 0; i < num; i++)
             {
                 // YUV and default modes are skipped, so only the resolutions that the mjpg open
                 // string can use are listed.
                 if (modeNames[i].Contains("yuv") || modeNames[i].Contains("default")) continue;
-                tmp = modeNames[i].Split(first);
+                parts = modeNames[i].Split(separators);
                 // Each mode string has the form "[index] mjpg (resolution)", the same form rebuilt
                 // when opening the camera. Splitting on ']' and '(' gives, for "[0] mjpg
                 // (640x480)", the parts "[0", " mjpg ", "640x480)". The last character of the
                 // first part is the device index, and the third part without its ')' is the
                 // resolution.
-                j = int.Parse(tmp[0].Substring(tmp[0].Length - 1, 1));
-                name = tmp[2].Substring(0, tmp[2].Length - 1);
+                j = int.Parse(parts[0].Substring(parts[0].Length - 1, 1));
+                name = parts[2].Substring(0, parts[2].Length - 1);
                 // Several modes can share one resolution, so each device keeps every resolution
                 // only once.
                 if (!devices[j].Contains(name)) devices[j].Add(name);
@@ -686,10 +686,10 @@ namespace ExpressScan
                 // The camera is opened with the mode string built above. The combo index must
                 // equal the device index used when the mode list was parsed.
                 HOperatorSet.OpenFramegrabber("DirectShow", 1, 1, 0, 0, 0, 0, "default", 8, "rgb", -1, "false", str, this.combScanCamera.Text, 0, -1, out hv_ScanAcqHandle);
-                HTuple Temp = null;
-                HOperatorSet.GetFramegrabberParam(hv_ScanAcqHandle, "frame_rate", out Temp);
+                HTuple hv_FrameRate = null;
+                HOperatorSet.GetFramegrabberParam(hv_ScanAcqHandle, "frame_rate", out hv_FrameRate);
                 // The reported frame rate sets the wait between grabs in the display loops.
-                scanRate = Temp.D;
+                scanRate = hv_FrameRate.D;
             }
             catch (Exception ex)
             {
@@ -709,9 +709,9 @@ namespace ExpressScan
                     HOperatorSet.GenEmptyObj(out ho_PersonImage);
                     string str = string.Format("[{0}] mjpg ({1})", this.combPersonCamera.SelectedIndex, this.combPersonResolution.Text);
                     HOperatorSet.OpenFramegrabber("DirectShow", 1, 1, 0, 0, 0, 0, "default", 8, "rgb", -1, "false", str, this.combPersonCamera.Text, 0, -1, out hv_PersonAcqHandle);
-                    HTuple Temp = null;
-                    HOperatorSet.GetFramegrabberParam(hv_PersonAcqHandle, "frame_rate", out Temp);
-                    personRate = Temp.D;
+                    HTuple hv_FrameRate = null;
+                    HOperatorSet.GetFramegrabberParam(hv_PersonAcqHandle, "frame_rate", out hv_FrameRate);
+                    personRate = hv_FrameRate.D;
                 }
                 catch (Exception)
                 {
