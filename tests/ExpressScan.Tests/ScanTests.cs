@@ -18,6 +18,11 @@ namespace ExpressScan.Tests
             return Path.Combine(saveFolder, DateTime.Now.ToString("yyyy-M-d"));
         }
 
+        private static string Record(string saveFolder)
+        {
+            return Path.Combine(Today(saveFolder), DateTime.Now.ToString("yyyy-M-d") + ".txt");
+        }
+
         private static bool RedAtTopLeft(string photo)
         {
             using (Bitmap bitmap = new Bitmap(new MemoryStream(File.ReadAllBytes(photo))))
@@ -58,7 +63,7 @@ namespace ExpressScan.Tests
                 Station.Find<ComboBox>(form, "combPersonCamera").SelectedIndex = 1;
                 Station.Find<ComboBox>(form, "combScanSpeed").SelectedIndex = 4;
                 Station.Find<Button>(form, "btnStart").PerformClick();
-                string record = Path.Combine(Today(saveFolder), DateTime.Now.ToString("yyyy-M-d") + ".txt");
+                string record = Record(saveFolder);
                 Assert.True(Station.WaitFor(() => File.Exists(record) && File.ReadAllLines(record).Length == 3, 60));
                 Assert.EndsWith("重复扫描", File.ReadAllLines(record)[2]);
                 ListView list = Station.Find<ListView>(form, "listViewCode");
@@ -94,7 +99,7 @@ namespace ExpressScan.Tests
             using (MainForm form = StartWithBothCameras(Station.NewFolder(), saveFolder))
             {
                 // A folder in the place of the day's record makes the shot fail as it writes there.
-                Directory.CreateDirectory(Path.Combine(Today(saveFolder), DateTime.Now.ToString("yyyy-M-d") + ".txt"));
+                Directory.CreateDirectory(Record(saveFolder));
                 Station.Find<TextBox>(form, "textManualCode").Text = "MANUAL0002";
                 Station.Find<Button>(form, "btnManualShot").PerformClick();
                 Assert.True(Station.WaitFor(() => Station.Find<ListView>(form, "listViewCode").Items.Count == 1, 20));
